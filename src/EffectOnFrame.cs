@@ -58,6 +58,7 @@ public class EffectOnFrame : MonoBehaviour {
 		ef_MoveLinear = gameObject.GetComponentsInChildren<MoveLinear>();
 		ef_Light = gameObject.GetComponentsInChildren<Light>();
 		ef_meshRenderer = gameObject.GetComponentsInChildren<MeshRenderer>();
+		ef_Rotate = gameObject.GetComponentsInChildren<Rotate>();
 		
 		// Lights keep their authored intensity here so StopEffects can zero them and PlayEffects
 		// can restore them.
@@ -129,7 +130,6 @@ public class EffectOnFrame : MonoBehaviour {
 			}
 		}
 		
-		// ef_Rotate is never filled in Start, so this block does not run.
 		if (ef_Rotate != null)
 		{
 			for (int i = 0; i < ef_Rotate.Length; i++)
