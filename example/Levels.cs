@@ -102,7 +102,7 @@ public static class Levels
 		GameObject player = Make("Player", new Vector3(200, ground, 200), null, "Player");
 		player.AddComponent<FirstPersonMotor>();
 		PlayerStats stats = player.AddComponent<PlayerStats>();
-		stats.cannonPartsCount = 5;
+		stats.cannonPartsCount = 13;
 		stats.painSound = new AudioClip("pain", 0.5f);
 		stats.fallSound = new AudioClip("fall", 0.5f);
 		stats.deathSound = new AudioClip("death", 1);
@@ -176,7 +176,7 @@ public static class Levels
 		crate.AddComponent<Collider>().radius = 20;
 		crate.AddComponent<MeshRenderer>();
 		Pickup pickup = crate.AddComponent<Pickup>();
-		pickup.amtToGive = 2;
+		pickup.amtToGive = 10;
 		pickup.pickupSound = new AudioClip("crate", 0.5f);
 		Volume(Make("water", new Vector3(2000, 0, 2000), null, "dangerwater"), 100).AddComponent<WaterTrigger>();
 		Volume(Make("checkpoint", new Vector3(600, ground, 200), null, "checkpoint"), 30).AddComponent<Trigger>();

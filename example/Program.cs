@@ -53,6 +53,7 @@ public static class Program
 			case "goto":
 				CharacterController player = GameObject.FindGameObjectWithTag("Player").GetComponent<CharacterController>();
 				player.Move(new Vector3(numbers[0], numbers[1], numbers[2]) - player.transform.position);
+				Engine.EndFrame();
 				break;
 			case "show":
 				Show();

@@ -118,7 +118,12 @@ namespace UnityEngine
 			GUI.color = new Color(1, 1, 1, 1);
 			Run(objects, "OnGUI");
 			Input.Clear();
+			EndFrame();
+		}
 
+		/// <summary>Takes out what was destroyed and swaps the level when one was asked for.</summary>
+		public static void EndFrame()
+		{
 			foreach (GameObject go in doomed.ToList())
 			{
 				if (go.transform.parent != null)

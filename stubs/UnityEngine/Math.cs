@@ -207,9 +207,6 @@ namespace UnityEngine
 	{
 		static System.Random source = new System.Random();
 
-		/// <summary>Lets the host repeat a run.</summary>
-		public static void InitState(int seed) { source = new System.Random(seed); }
-
 		/// <summary>Both ends can come out.</summary>
 		public static float Range(float min, float max) { return min + source.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min); }
 
