@@ -191,6 +191,8 @@ public static class Levels
 		BasicEnemy spitter = Enemy<ProjectileEnemy>("spitter", new Vector3(2500, ground, 1000));
 		spitter.projectileEnemy = true;
 		spitter.attackRadius = 300;
+		spitter.idleTriggerCheckCooldown = 0.5f;
+		spitter.alertTriggerCheckCooldown = 0.5f;
 		Make("headCentre", new Vector3(2500, ground + 20, 1000), Make("headRoot", new Vector3(2500, ground + 20, 1000), spitter.gameObject));
 		spitter.projectileGO = Prefab("spit");
 		ProjectileScript spit = spitter.projectileGO.AddComponent<ProjectileScript>();
