@@ -41,7 +41,7 @@ public class CombatTests
 		Assert.Null(GameObject.Find("grunt"));
 		Assert.NotNull(GameObject.Find("grunt corpse"));
 
-		Assert.DoesNotContain("swing", Play.Then("key k", "wait 1.1", "key Fire1"));
+		Assert.DoesNotContain("swing", Play.Then("wait 0.3", "key k", "wait 1.1", "key Fire1"));
 	}
 
 	[Fact]
@@ -99,11 +99,20 @@ public class CombatTests
 	[Fact]
 	public void HurtEnemiesTurnToAttack()
 	{
-		string played = Play.Start(2, Play.Opening, "goto 2500 36 920", "key Fire1", "wait 1");
-		Assert.Contains("animation: spitter plays attack", played);
+		Play.Start(2, Play.Opening);
+		TurnsWhenHit("spitter", "goto 2500 36 920");
+		TurnsWhenHit("tentacle", "goto 3000 36 1420");
+	}
 
-		played = Play.Then("goto 3000 36 1420", "wait 0.5", "key Fire1", "wait 0.6");
-		Assert.Equal(BasicEnemy.EnemyStates.Attacking, Play.Get<BasicEnemy>("tentacle").enemyState);
+	/// <summary>Hits the enemy from behind, out of its attack sphere, and looks at it the frame after.</summary>
+	static void TurnsWhenHit(string name, string from)
+	{
+		BasicEnemy enemy = Play.Get<BasicEnemy>(name);
+		Play.Then(from, "wait 0.6", "key Fire1");
+		for (int i = 0; i < 60 && enemy.health == 30; i++)
+			Play.Then("wait 0.01");
+		Play.Then("wait 0.01");
+		Assert.Equal(BasicEnemy.EnemyStates.Attacking, enemy.enemyState);
 	}
 
 	[Fact]
