@@ -6,6 +6,9 @@ public static class Levels
 {
 	public static void Build(int level)
 	{
+		// Each scene brings its own render settings.
+		RenderSettings.fogColor = new Color(0.5f, 0.5f, 0.5f, 1);
+		RenderSettings.fogDensity = 0.002f;
 		if (level == 0)
 			Title();
 		else if (level == 1)
@@ -89,8 +92,6 @@ public static class Levels
 	static void Game()
 	{
 		Physics.gravity = new Vector3(0, -Globals.gravity, 0);
-		RenderSettings.fogColor = new Color(0.5f, 0.5f, 0.5f, 1);
-		RenderSettings.fogDensity = 0.002f;
 		float ground = Globals.playerHeight / 2;
 
 		Make("Globals", Vector3.zero).AddComponent<Globals>();
