@@ -56,7 +56,7 @@ public static class Levels
 
 		UseBackground background = cameras[1].AddComponent<UseBackground>();
 		background.backgroundTex = new[] { new Texture2D("sky0"), new Texture2D("sky1") };
-		background.frameToSwitch = new float[] { 168, 384 };
+		background.frameToSwitch = new float[] { 168 };
 
 		GameObject effect = Make("explosion", new Vector3(0, 0, 300));
 		effect.AddComponent<EffectOnFrame>().frame = 100;

@@ -46,6 +46,7 @@ public class EffectOnFrame : MonoBehaviour {
 			if (longCinematicScript == null)
 			{
 				Debug.LogError("Can't find cinematic script on controller!");
+				isLongCinematic = false;
 			}
 			else
 			{

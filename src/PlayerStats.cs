@@ -126,9 +126,8 @@ public class PlayerStats : MonoBehaviour {
 		if(!pCharControl.isGrounded)
 			timeSinceTouchingGround += Time.deltaTime;
 		
-		// Measured per frame, not per second, so the -4 threshold in ApplyFallDamage depends on
-		// frame rate.
-		ySpeed = transform.position.y - lastFramePosition.y;
+		// Measured per second, so the -4 threshold in ApplyFallDamage holds at any frame rate.
+		ySpeed = (transform.position.y - lastFramePosition.y) / Time.deltaTime;
 		
 		// True only on the frame the controller lands after being airborne.
 		if(!touchingGroundPreviousFrame && touchingGroundPreviousFrame != pCharControl.isGrounded)
@@ -302,6 +301,5 @@ public class PlayerStats : MonoBehaviour {
 	public void TentacleHit()
 	{
 		ApplyDamage(10);
-		pAudioSource.PlayOneShot(painSound);
 	}
 }

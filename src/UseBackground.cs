@@ -40,7 +40,7 @@ public class UseBackground : MonoBehaviour {
 	{
 		// frameToSwitch needs at least one entry per texture except the last; the index stops at
 		// the last texture.
-		if(isLongCinematic && longCinematicScript.supposedFrame > frameToSwitch[activeTex] && activeTex < backgroundTex.Length -1)
+		if(isLongCinematic && activeTex < backgroundTex.Length -1 && longCinematicScript.supposedFrame > frameToSwitch[activeTex])
 		{
 			activeTex += 1;
 			print(activeTex);

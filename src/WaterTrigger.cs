@@ -7,7 +7,7 @@ public class WaterTrigger : Trigger {
 
 	void Start () 
 	{
-	
+		base.Start();
 	}
 	
 

@@ -91,6 +91,7 @@ public class GameLevelTests
 	{
 		string shown = Play.Start(2, Play.Opening, "goto 2000 36 2000", "wait 0.5", "show");
 		Assert.Contains("fog RGBA(0.100, 0.400, 0.500, 1.000) density 0.05", shown);
+		Assert.False(Play.Get<MeshRenderer>("water").enabled);
 		Assert.Equal(70, Stats.health);
 
 		shown = Play.Then("wait 2", "show");
@@ -109,6 +110,8 @@ public class GameLevelTests
 
 		Play.Then("goto 1000 200 200", "wait 1");
 		Assert.Equal(77, Stats.health, 0);
+		Play.Then("goto 1000 920 200", "wait 2");
+		Assert.Equal(43, Stats.health, 0);
 		Assert.Contains("Player killed", Play.Then("goto -500 36 200", "wait 2"));
 	}
 

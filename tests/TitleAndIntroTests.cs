@@ -46,6 +46,7 @@ public class TitleAndIntroTests
 		shown = Play.Then("wait 3.3", "show");
 		Assert.True(Play.Get<Camera>("camera1").enabled);
 		Assert.Contains("texture sky1", shown);
+		Assert.DoesNotContain("error", shown);
 		Assert.False(Play.Get<MeshRenderer>("scaffold mesh").enabled);
 
 		shown = Play.Then("wait 6.6", "show");
