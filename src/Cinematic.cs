@@ -31,7 +31,7 @@ public class Cinematic : MonoBehaviour {
 	/// </summary>
 	void LateUpdate()
 	{
-		if (!(cameraTransform == null))
+		if (cameraTransform != null)
 		{
 			transform.position = cameraTransform.position;
 		}
