@@ -8,7 +8,7 @@ using System.Collections;
 public class BasicEnemy : MonoBehaviour {
 	
 	public enum EnemyStates {Idle, Alert, Attacking};
-	private float randomFloat;
+	private float idleCheckOffset;
 	
 	public float attackRadius = 16;
 	public float alertRadius = 128;
@@ -59,7 +59,7 @@ public class BasicEnemy : MonoBehaviour {
 	{
 		// Added to the idle check interval so idle enemies placed together do not all poll on the
 		// same frame.
-		randomFloat = Random.Range(0.1f,1);
+		idleCheckOffset = Random.Range(0.1f,1);
 		P = GameObject.FindGameObjectWithTag("Player");
 		if (projectileEnemy)
 		{
@@ -98,7 +98,7 @@ public class BasicEnemy : MonoBehaviour {
 		
 		if (enemyState == EnemyStates.Idle) 
 		{
-			triggerCheckCooldown = idleTriggerCheckCooldown + randomFloat;
+			triggerCheckCooldown = idleTriggerCheckCooldown + idleCheckOffset;
 		}
 		
 		else if (enemyState == EnemyStates.Alert) 
@@ -211,13 +211,12 @@ public class BasicEnemy : MonoBehaviour {
 		
 		attackCooldownTimer = attackCooldown;
 		
-		Vector3 enemyVector3;
-		enemyVector3 = P.transform.position - headTransform.position;
+		Vector3 toPlayer = P.transform.position - headTransform.position;
 		
 		// A player exactly at the head position gives a zero magnitude and NaN components.
-		float  magnitude = Mathf.Sqrt(enemyVector3.x * enemyVector3.x + enemyVector3.y * enemyVector3.y + enemyVector3.z * enemyVector3.z);
+		float magnitude = Mathf.Sqrt(toPlayer.x * toPlayer.x + toPlayer.y * toPlayer.y + toPlayer.z * toPlayer.z);
 		
-		Vector3 normalised = new Vector3(enemyVector3.x/magnitude, enemyVector3.y/magnitude, enemyVector3.z/magnitude);
+		Vector3 normalised = new Vector3(toPlayer.x/magnitude, toPlayer.y/magnitude, toPlayer.z/magnitude);
 	
 		Vector3 scattered = new Vector3(normalised.x * mod.x, normalised.y * mod.y, normalised.z * mod.z);
 		
