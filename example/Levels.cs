@@ -39,9 +39,9 @@ public static class Levels
 		mainCamera.AddComponent<Camera>().enabled = false;
 		Sound(mainCamera, "intro music", true);
 
-		GameObject[] cameras = new GameObject[2];
-		GameObject[] paths = new GameObject[2];
-		for (int c = 0; c < 2; c++)
+		GameObject[] cameras = new GameObject[cinematic.camerasInScene];
+		GameObject[] paths = new GameObject[cinematic.camerasInScene];
+		for (int c = 0; c < cinematic.camerasInScene; c++)
 		{
 			paths[c] = Make("c" + c + "_Transform", new Vector3(c * 100, 50, -200));
 			paths[c].transform.rotation = Quaternion.Euler(10, c * 45, 0);
